@@ -1,13 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
 
-public enum GameType
-{
-    Normal,
-    AutoDrive,
-    Multi
-}
-
 /// <summary>
 /// Singleton that spawns the player's car and drives it forward with DOTween tweens.
 /// </summary>
