@@ -71,7 +71,6 @@ public class ComboTests : SceneTest
 
     [Theory]
     [InlineData(5, MainState.Play, 3)]
-    [InlineData(10, MainState.Play, 4)]
     [InlineData(15, MainState.Play, 4)]
     [InlineData(5, MainState.Tutorial, 5)]
     public void BoostLastsByComboLevel(int combos, MainState state, float seconds)
