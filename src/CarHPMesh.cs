@@ -32,17 +32,17 @@ public class CarHPMesh : Photon.MonoBehaviour {
         {
             colliders[i] = _rigidBodys[i].GetComponent<Collider>();
         }
+        Init();
         sourPos = new Vector3[_rigidBodys.Length];
         sourRot = new Quaternion[_rigidBodys.Length];
         for (int i = 0; i < sourPos.Length; i++)
         {
-            // Saves each part's resting local pose before Init reparents it, so RestoreOneMesh can
-            // return it there.
+            // Saves each part's resting local pose after Init has put it straight under carMeshs,
+            // where RestoreOneMesh returns it.
             sourPos[i] = meshs[i].localPosition;
             sourRot[i] = meshs[i].localRotation;
         }
         MeshCount = meshs.Length;
-        Init();
     }
 
     /// <summary>
@@ -96,6 +96,7 @@ public class CarHPMesh : Photon.MonoBehaviour {
     #region 메쉬 폭발
     private void ExplosionOneMesh(int idx)
     {
+        DOTween.Kill(meshs[idx]);
         _rigidBodys[idx].isKinematic = false;
         _rigidBodys[idx].useGravity = true;
         // The int overload of Random.Range excludes its max, so x is -2..1, y is 1..4 and z is

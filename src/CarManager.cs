@@ -692,7 +692,14 @@ public class CarManager : MonoBehaviour
     {
         if (carModel != null)
         {
-            Destroy(carModel);
+            if (!isMultiChangeChar)
+            {
+                Destroy(carModel);
+            }
+            else
+            {
+                PhotonNetwork.Destroy(carModel);
+            }
             carModel = null;
         }
         ResetExp();

@@ -13,7 +13,7 @@ public class CarMultiRank : MonoBehaviour {
     {
         if(rank == 0)
         {
-            _meshRenderer.gameObject.SetActive(false);
+            if (_meshRenderer != null) _meshRenderer.gameObject.SetActive(false);
             return;
         }
         if (_meshRenderer != null)

@@ -286,7 +286,7 @@ public class CarShot : Photon.MonoBehaviour
 		// With m_weaponCnt = 3, the shots fire at 0 s, 0.3 s and 0.6 s.
 		for (int i = 0; i < _shotCnt; i++)
 		{
-			MultiShot(i, _targetID);
+			MultiShot(i, (int)_shotCnt, _targetID);
 			yield return new WaitForSeconds(0.3f);
 		}
 	}
@@ -295,8 +295,9 @@ public class CarShot : Photon.MonoBehaviour
 	/// 멀티플레이시 샷 발사
 	/// </summary>
 	/// <param name="shotIdx"></param>
+	/// <param name="_shotCnt">발사 개수</param>
 	/// <param name="_targetID"></param>
-	private void MultiShot(int shotIdx, int _targetID)
+	private void MultiShot(int shotIdx, int _shotCnt, int _targetID)
 	{
 		// 차량 스케일 변경
 		int id = GetInstanceID() + 1;
@@ -314,7 +315,7 @@ public class CarShot : Photon.MonoBehaviour
 		weaponScripts[nowListNum].enabled = true;
 		// The rotation is set while the weapon is still a child, so it is relative to the car.
 		// SetParent(null) keeps that world pose, and the shot then flies free of the car.
-		weaponList[nowListNum].localEulerAngles = new Vector3(330.0f, GetMultiShotRotation(shotIdx, 4), 0);
+		weaponList[nowListNum].localEulerAngles = new Vector3(330.0f, GetMultiShotRotation(shotIdx, _shotCnt), 0);
 		weaponList[nowListNum].SetParent(null);
 		weaponList[nowListNum].gameObject.SetActive(true);
 

@@ -276,7 +276,8 @@ public class ComboManager : MonoBehaviour
         }
         else
         {
-            timebarSeq.Play();
+            // The combo timer stays held while a boost runs; BoosterOff restarts it.
+            if (state != BoostState.On) timebarSeq.Play();
             // "ComboBar" is the string id of the bar-drain tween started in BoosterCoroutine.
             DOTween.Play("ComboBar");
         }

@@ -94,6 +94,27 @@ public class CarPartsTests : SceneTest
     }
 
     [Fact]
+    public void ANestedPartComesBackToItsPlace()
+    {
+        Transform group = new GameObject("Group").transform;
+        group.SetParent(scene.carPrefabs[0].transform.FindChild("Body").FindChild("UpDown").FindChild("Anim").FindChild("Meshs"));
+        group.localPosition = new Vector3(0, 2, 0);
+        GameObject nested = new GameObject("Nested");
+        nested.transform.SetParent(group);
+        nested.transform.localPosition = new Vector3(1, 0, 0);
+        nested.AddComponent<Rigidbody>();
+        nested.AddComponent<Collider>();
+        Cars.ChangeChar(ThemeType.Amazon, 0);
+        Transform part = Part("Body/UpDown/Anim/Meshs/Nested");
+        Vector3 rest = part.position;
+
+        Car.GetComponent<CarHPMesh>().ActiveMesh(4, 5);
+        Car.GetComponent<CarHPMesh>().ActiveMesh(5, 4);
+        Wait(1);
+        Assert.Equal(rest, part.position);
+    }
+
+    [Fact]
     public void ARivalsPartsOnlyHideAndShow()
     {
         CarHPMesh mesh = scene.AddRival(ThemeType.City, 1, new Vector3(-6, 0, 0)).GetComponent<CarHPMesh>();

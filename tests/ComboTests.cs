@@ -132,6 +132,20 @@ public class ComboTests : SceneTest
     }
 
     [Fact]
+    public void ResumingDuringABoostKeepsTheComboTimerHeld()
+    {
+        Run();
+        Wait(2);
+        Combo.ComboCnt = 9;
+        Combo.AddCombo();
+        Combo.Pause(true);
+        Combo.Pause(false);
+        Wait(4.1f);
+        Assert.Equal(BoostState.DelayOff, Combo.state);
+        Assert.Equal(30, Scene.CarSpeed(), 0.01);
+    }
+
+    [Fact]
     public void ComboMessageShowsOneMessageAtATime()
     {
         ComboMessage message = Combo.comboMessage;

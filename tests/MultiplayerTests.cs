@@ -105,6 +105,17 @@ public class MultiplayerTests : SceneTest
     }
 
     [Fact]
+    public void AVolleySpreadsAroundStraightBack()
+    {
+        CarData.instance.GetCharInfo(ThemeType.Amazon)[0].nowWeaponCnt = 5;
+        StartInRoom(new Vector3(-6, 0, -20));
+        Wait(4);
+        Vector3[] headings = Car.GetComponent<CarShot>().weaponList.Take(5).Select(w => w.rotation * Vector3.forward).ToArray();
+        Assert.Equal(0, headings[0].x, 0.001);
+        Assert.All(headings, h => Assert.True(h.z < 0));
+    }
+
+    [Fact]
     public void ALostTargetDropsTheAimAndTheShot()
     {
         StartInRoom(new Vector3(-6, 0, -20));
