@@ -88,12 +88,12 @@ public class CarShot : Photon.MonoBehaviour
 	/// <summary>
 	/// 멀티플레이 발사 조건 체크 플래그2
 	/// </summary>
-	private bool isCheck = false;
+	private bool isAiming = false;
 
 	/// <summary>
 	/// 멀티플레이 발사 조건 체크 플래그3
 	/// </summary>
-	private bool isFalse = false;
+	private bool isTargetLost = false;
 
 	void Awake()
 	{
@@ -193,19 +193,19 @@ public class CarShot : Photon.MonoBehaviour
 	/// </summary>
 	private void CheckMultiShot()
 	{
-		// State machine for one volley. isCheck stops CallMultiShot being scheduled again on every
-		// tick while the target holds. isFalse stops the warning-off branch repeating while no
+		// State machine for one volley. isAiming stops CallMultiShot being scheduled again on every
+		// tick while the target holds. isTargetLost stops the warning-off branch repeating while no
 		// target is found.
 		if (isShot == false)
 		{
 			// 타겟 찾기
 			targetID = MultiPlayManager.instance.CheckShotDistance();
 
-			if (targetID != -1 && isCheck == false)
+			if (targetID != -1 && isAiming == false)
 			{
 				preTargetID = targetID;
-				isCheck = true;
-				isFalse = false;
+				isAiming = true;
+				isTargetLost = false;
 
 				// Warning on
 				if (targetID != -1)
@@ -217,10 +217,10 @@ public class CarShot : Photon.MonoBehaviour
 				Invoke("CallMultiShot", 0.3f);
 			}
 
-			if (targetID == -1 && isFalse == false)
+			if (targetID == -1 && isTargetLost == false)
 			{
-				isCheck = false;
-				isFalse = true;
+				isAiming = false;
+				isTargetLost = true;
 
 				// Warning off
 				if (preTargetID != -1)
@@ -236,8 +236,8 @@ public class CarShot : Photon.MonoBehaviour
 		{
 			// 발사된 경우
 			isShot = false;
-			isCheck = false;
-			isFalse = false;
+			isAiming = false;
+			isTargetLost = false;
 
 			// Warning off
 			MultiPlayManager.instance.carActionList[preTargetID].AimOn(false);

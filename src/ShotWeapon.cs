@@ -20,7 +20,7 @@ public class ShotWeapon : MonoBehaviour
     /// <summary>
     /// 장애물 충돌시 장애물에 줄 힘
     /// </summary>
-	Vector3 impactPos = new Vector3(1, 1, 0);
+	Vector3 impactForce = new Vector3(1, 1, 0);
 	
     /// <summary>
     /// 발사에 사용되는 Rigidbody
@@ -42,7 +42,7 @@ public class ShotWeapon : MonoBehaviour
 		{
 			// Only plain obstacles are knocked away and spun. ObstacleExp gets the score, combo
 			// and effect without the push.
-			other.collider.attachedRigidbody.AddForce(impactPos * 20, ForceMode.Impulse);
+			other.collider.attachedRigidbody.AddForce(impactForce * 20, ForceMode.Impulse);
 			other.collider.attachedRigidbody.AddRelativeTorque(Vector3.left * 1080.0f, ForceMode.Acceleration);
 
             // Disabling the collider keeps the same obstacle from being hit or scored again.

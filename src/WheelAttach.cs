@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class WheelAttach : MonoBehaviour {
 
-	Transform lineRenderer;
+	Transform linesTransform;
 
 	LineRenderer[] lineRenderers;
 
@@ -98,10 +98,10 @@ public class WheelAttach : MonoBehaviour {
 	/// </summary>
 	void LineRendererSetup()
 	{
-		lineRenderer = transform.FindChild("Body").FindChild("Lines");
+		linesTransform = transform.FindChild("Body").FindChild("Lines");
 
 		// Lines needs at least one LineRenderer for each wheel, in the same order as the wheels.
-		lineRenderers = lineRenderer.GetComponentsInChildren<LineRenderer>();
+		lineRenderers = linesTransform.GetComponentsInChildren<LineRenderer>();
 
 		for (int i = 0; i < wheels.Length-1; i++)
 		{
