@@ -517,8 +517,6 @@ public class CarManager : MonoBehaviour
         {
             DOTween.Kill(1000);
         }
-        Vector3 pos = PlayerTransform.localPosition;
-        pos.z += nowSpeed;
         // Eases into speed over 1.5 s, then hands off to the endless loop.
         PlayerTransform.DOLocalMoveZ(nowSpeed, 1.5f)
             .SetRelative()

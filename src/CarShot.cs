@@ -281,12 +281,12 @@ public class CarShot : Photon.MonoBehaviour
 	/// <param name="_shotCnt"></param>
 	/// <param name="_targetID"></param>
 	/// <returns></returns>
-	IEnumerator MultiShotCoroutine(float _shotCnt, int _targetID)
+	IEnumerator MultiShotCoroutine(int _shotCnt, int _targetID)
 	{
 		// With m_weaponCnt = 3, the shots fire at 0 s, 0.3 s and 0.6 s.
 		for (int i = 0; i < _shotCnt; i++)
 		{
-			MultiShot(i, (int)_shotCnt, _targetID);
+			MultiShot(i, _shotCnt, _targetID);
 			yield return new WaitForSeconds(0.3f);
 		}
 	}

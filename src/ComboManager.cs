@@ -301,8 +301,7 @@ public class ComboManager : MonoBehaviour
         // The bar fills in steps within each boost cycle. With 5 per boost, combo 7 gives 2 units
         // and combo 5 gives a full bar of 5 units.
         float unit = comboUnit * ( ( _combo - 1 ) % boostPerCombo + 1 );
-        Vector3 scale = new Vector3( unit, comboBar.localScale.y, comboBar.localScale.z );
-        comboBar.localScale = scale;
+        comboBar.localScale = new Vector3( unit, comboBar.localScale.y, comboBar.localScale.z );
         comboBar.gameObject.SetActive(true);
 
         comboMessage.ShowMsg(ComboMsgType.ComboSucc);
@@ -316,8 +315,7 @@ public class ComboManager : MonoBehaviour
         else
             comboSuccEff.SetActive( true );
 
-        int num = Random.Range( 0, 6 );
-		SoundManager.instance.PlaySfx(13, num);
+		SoundManager.instance.PlaySfx(13, Random.Range( 0, 6 ));
     }
 
     /// <summary>

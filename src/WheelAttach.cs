@@ -46,7 +46,7 @@ public class WheelAttach : MonoBehaviour {
 		{
 			Transform p = new GameObject("Point").transform;
 			p.SetParent(wPointHolder);
-			p.position = wheels[i+1].position;;
+			p.position = wheels[i+1].position;
 			wPoints[i] = p;
 		}
 
